@@ -1,7 +1,6 @@
 using TalriTia.DatabaseManager;
 using TalriTia.Global;
 using TalriTia.RestAPI;
-using TalriTia.Service;
 using DMTool.Helpers;
 using Newtonsoft.Json;
 using System;

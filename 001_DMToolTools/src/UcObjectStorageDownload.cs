@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using DMTool.Helpers;
-using TalriTia.NativeApi;
 using TalriTia.Global;
 using TalriTia.Utils;
 using TalriTia.ObjectStorage;

@@ -1,4 +1,3 @@
-using TalriTia.Db;
 using TalriTia.Global;
 using TalriTia.Logger;
 using System;

@@ -126,7 +126,19 @@ namespace TalriTia.Global
         private string DbId = "<ENCRYPTED_DB_ID>";
         private string DbPassword = "<ENCRYPTED_DB_PASSWORD>";
 
-        private string ObjectEndPoint = "kr.objectstorage.ncloud.com";
+        private string ObjectEndPoint
+        {
+            get
+            {
+                switch (RunningEnvironment)
+                {
+                    case RunningEnvironment.DEV:
+                        return "localhost:9000";
+                    default:
+                        return "kr.objectstorage.ncloud.com";
+                }
+            }
+        }
         private string ObjectAccessKey = "<OBJECT_ACCESS_KEY>";
         private string ObjectSecureKey = "<OBJECT_SECRET_KEY>";
 

@@ -199,7 +199,7 @@ namespace TalriTia.Global
     /// </summary>
     public class ConfigSection : ConfigurationSection
     {
-        private ConfigSection() { }   // not public access
+        public ConfigSection() { }   // Mono 의 System.Configuration 은 저장할 때 public 기본 생성자로 만든다
         private static ConfigSection instance = null;
         private static string spath;
 
