@@ -70,7 +70,11 @@ namespace DMTool.Tools
             txtLogViewer.AppendText("config.IsLoginSuccess : " + config.IsLoginSuccess.ToString() + Environment.NewLine);
             txtLogViewer.AppendText("config.IsAutoLoginSuccess : " + config.IsLoginSuccess.ToString() + Environment.NewLine);
 
-            txtLogViewer.AppendText(JsonConvert.SerializeObject(config.databaseInfo, Formatting.Indented) + Environment.NewLine);
+            // The storage settings are left out here and shown blanked below, so their keys never
+            // reach the screen.
+            DatabaseInfo databaseInfo = (DatabaseInfo)config.databaseInfo.Copy();
+            databaseInfo.ObjectStorageConfig = null;
+            txtLogViewer.AppendText(JsonConvert.SerializeObject(databaseInfo, Formatting.Indented) + Environment.NewLine);
 
 
             ObjectStorageConfig obj = new ObjectStorageConfig();
