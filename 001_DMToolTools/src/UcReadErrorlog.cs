@@ -212,10 +212,10 @@ namespace DMTool.Tools
                                     }
                                     else if (loginFaildwords.Length == 26)
                                     {
-                                        // In the 26-token shape the user name sits at token 15 and
-                                        // the address at token 25. The trimming rules are the same
+                                        // In the 26-token shape the user name also sits at token 13
+                                        // and the address at token 25. The trimming rules are the same
                                         // as in the 22-token branch.
-                                        string userId = loginFaildwords[15].Trim().TrimEnd('.').TrimStart('\'').TrimEnd('\'');
+                                        string userId = loginFaildwords[13].Trim().TrimEnd('.').TrimStart('\'').TrimEnd('\'');
                                         string ipaddress = loginFaildwords[25].Trim().TrimEnd(']');
                                         if (!ipaddress.Contains("203.0.113.10") &&
                                             !ipaddress.Contains("203.0.113.134") &&

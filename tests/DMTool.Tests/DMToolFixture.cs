@@ -24,6 +24,9 @@ namespace DMTool.Tests
         public static readonly string BinDir = Path.GetDirectoryName(typeof(DMToolFixture).Assembly.Location);
         public static readonly string StubsDir = FindStubs();
         public Form MainForm { get; private set; }
+        public string ConfigPath { get; }
+        public AuthResponse StartAuth { get; }
+        public int StartConfigChanged { get; }
         public List<string> Messages { get; } = new List<string>();
         public DialogResult Answer { get; set; } = DialogResult.OK;
 
@@ -37,8 +40,14 @@ namespace DMTool.Tests
             Directory.CreateDirectory(dir);
             File.Copy(Path.Combine(BinDir, "DMTool.exe"), Path.Combine(dir, "DMTool.exe"));
             File.Copy(Path.Combine(BinDir, "DMTool.exe.first.config"), Path.Combine(dir, "DMTool.exe.config"));
+            ConfigPath = Path.Combine(dir, "DMTool.exe.config");
             ConfigSection.Open(Path.Combine(dir, "DMTool.exe"));
-            Config.Instance.LoadConfigFromWebApi().GetAwaiter().GetResult();
+            int changed = 0;
+            EventHandler<EventArgs> count = (s, e) => changed++;
+            Config.Instance.ConfigChangedEvent += count;
+            StartAuth = Config.Instance.LoadConfigFromWebApi().GetAwaiter().GetResult();
+            Config.Instance.ConfigChangedEvent -= count;
+            StartConfigChanged = changed;
 
             ManualResetEventSlim ready = new ManualResetEventSlim();
             Thread ui = new Thread(() =>
@@ -79,6 +88,14 @@ namespace DMTool.Tests
                 Assert.True(DateTime.Now < end, "timed out waiting");
                 Thread.Sleep(100);
             }
+        }
+
+        /// <summary>
+        /// Brings the screen's tab to the front, as a user's click on it does.
+        /// </summary>
+        public void ShowTab(Control screen)
+        {
+            Ui(() => ((TabControl)screen.Parent.Parent).SelectedTab = (TabPage)screen.Parent);
         }
 
         public string LastMessage => Ui(() => Messages.LastOrDefault());
