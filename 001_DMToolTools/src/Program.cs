@@ -22,22 +22,40 @@ namespace DMTool
         }
 
         /// <summary>
-        /// 일곱 화면을 탭으로 담은 주 창
+        /// 일곱 화면을 탭으로 담은 주 창. 화면은 탭을 처음 열 때 만든다 (생성자가 시작한 조회가 화면의 Load 뒤에 끝나도록)
         /// </summary>
         internal static Form CreateMainForm()
         {
             TabControl tabControl = new TabControl { Dock = DockStyle.Fill };
-            foreach (UserControl uc in new UserControl[] { UcStoreInfo.Instance, UcConnectionTest.Instance, UcCheckDb.Instance, UcBackupDatabase.Instance, UcRestoreDatabase.Instance, UcReadErrorlog.Instance, UcObjectStorageDownload.Instance })
+            foreach (var screen in new (string Name, Func<UserControl> Instance)[]
             {
-                TabPage tabPage = new TabPage(uc.Name);
-                uc.Dock = DockStyle.Fill;
-                tabPage.Controls.Add(uc);
-                tabControl.TabPages.Add(tabPage);
+                (nameof(UcStoreInfo), () => UcStoreInfo.Instance),
+                (nameof(UcConnectionTest), () => UcConnectionTest.Instance),
+                (nameof(UcCheckDb), () => UcCheckDb.Instance),
+                (nameof(UcBackupDatabase), () => UcBackupDatabase.Instance),
+                (nameof(UcRestoreDatabase), () => UcRestoreDatabase.Instance),
+                (nameof(UcReadErrorlog), () => UcReadErrorlog.Instance),
+                (nameof(UcObjectStorageDownload), () => UcObjectStorageDownload.Instance)
+            })
+            {
+                tabControl.TabPages.Add(new TabPage(screen.Name) { Tag = screen.Instance });
             }
+            tabControl.SelectedIndexChanged += (s, e) => ShowScreen(tabControl.SelectedTab);
+            ShowScreen(tabControl.SelectedTab);
 
             Form form = new Form { Text = "DMTool", ClientSize = new System.Drawing.Size(706, 367) };
             form.Controls.Add(tabControl);
             return form;
+        }
+
+        private static void ShowScreen(TabPage tabPage)
+        {
+            if (tabPage.Controls.Count == 0)
+            {
+                UserControl uc = ((Func<UserControl>)tabPage.Tag)();
+                uc.Dock = DockStyle.Fill;
+                tabPage.Controls.Add(uc);
+            }
         }
     }
 }

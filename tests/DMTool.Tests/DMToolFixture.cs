@@ -91,11 +91,16 @@ namespace DMTool.Tests
         }
 
         /// <summary>
-        /// Brings the screen's tab to the front, as a user's click on it does.
+        /// Opens the screen's tab, as a user's click on it does, and returns the screen.
         /// </summary>
-        public void ShowTab(Control screen)
+        public T Open<T>() where T : UserControl
         {
-            Ui(() => ((TabControl)screen.Parent.Parent).SelectedTab = (TabPage)screen.Parent);
+            return Ui(() =>
+            {
+                TabControl tabs = MainForm.Controls.OfType<TabControl>().Single();
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(x => x.Text == typeof(T).Name);
+                return (T)tabs.SelectedTab.Controls[0];
+            });
         }
 
         public string LastMessage => Ui(() => Messages.LastOrDefault());

@@ -12,7 +12,7 @@ namespace DMTool.Tests
         [Fact]
         public void ShowsDatabaseSettingsWithStorageEndpointAndKeysBlanked()
         {
-            string text = dm.Ui(() => DMToolFixture.Field<TextBox>(UcStoreInfo.Instance, "txtLogViewer").Text);
+            string text = dm.Ui(() => DMToolFixture.Field<TextBox>(dm.Open<UcStoreInfo>(), "txtLogViewer").Text);
 
             Assert.Contains("config.IsLoginSuccess : True", text);
             Assert.Contains("\"DbName\": \"joymdb\"", text);
