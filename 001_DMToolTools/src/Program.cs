@@ -43,8 +43,10 @@ namespace DMTool
             tabControl.SelectedIndexChanged += (s, e) => ShowScreen(tabControl.SelectedTab);
             ShowScreen(tabControl.SelectedTab);
 
-            Form form = new Form { Text = "DMTool", ClientSize = new System.Drawing.Size(706, 367) };
+            Form form = new Form { Text = "DMTool", ClientSize = new System.Drawing.Size(706, 367), AutoScaleMode = AutoScaleMode.Font };
             form.Controls.Add(tabControl);
+            // 창이 열릴 때 가장 큰 화면(UcObjectStorageDownload, 698x366, 글꼴 7x12 기준)이 화면들과 같은 글꼴 배율로 탭 안에 다 들어가게 창을 키운다
+            form.Load += (s, e) => form.ClientSize += System.Drawing.Size.Ceiling(new System.Drawing.SizeF(698 * form.CurrentAutoScaleDimensions.Width / 7F, 366 * form.CurrentAutoScaleDimensions.Height / 12F)) - tabControl.DisplayRectangle.Size;
             return form;
         }
 
