@@ -7,7 +7,9 @@ Port 8081 (center): /api/Center/Auth, /api/InstantKiosk/Auth (ID + serial number
 appended as one JSON line to stubs/received.jsonl), GET /ip (the caller's address).
 Port 9093 (billing): /AdditionalService/v1/CloudBakFileDownloadAuth answers unpaid (validity date in
 the past), /AdditionalService/v1/CloudBakFileDownloadCharge always refuses. Only a test's own call,
-POST /stub/SetPaid {"acctID": ..., "paid": true}, sets an account paid (validity 24 hours ahead).
+POST /stub/SetPaid {"acctID": ..., "paid": true}, sets an account paid (validity 24 hours ahead), and
+only a test's POST /stub/SetDown {"down": true} makes the center's auth paths answer 404 with no body,
+as a center that can't be reached or is down for maintenance.
 """
 import json
 import os
@@ -19,6 +21,7 @@ HERE = os.path.dirname(os.path.abspath(__file__))
 STORES = json.load(open(os.path.join(HERE, "store.json"), encoding="utf-8"))["stores"]
 RECEIVED = os.path.join(HERE, "received.jsonl")
 PAID = set()
+DOWN = [False]
 LOCK = threading.Lock()
 
 
@@ -39,6 +42,11 @@ def auth_body(store, kiosk):
 
 
 def center(path, req, client_ip):
+    if path == "/stub/SetDown":
+        DOWN[0] = bool(req.get("down", True))
+        return {"header": header(True, 0, "OK")}
+    if DOWN[0] and path in ("/api/Center/Auth", "/api/InstantKiosk/Auth", "/api/Center/UserLogin"):
+        return None
     if path in ("/api/Center/Auth", "/api/InstantKiosk/Auth"):
         kiosk = req.get("KioskInfo") or {}
         store = find(UserId=req.get("ID"), SerialNo=kiosk.get("SerialNo"))

@@ -82,6 +82,7 @@ namespace DMTool.Tools
         private async void btnCheckConnectionAndDb_Click(object sender, EventArgs e)
         {
             // A marquee bar shows activity while the checks run, since they report no percentage.
+            this.progressBar?.Dispose();
             this.progressBar = new ProgressBar()
             {
                 Dock = DockStyle.Fill,
@@ -97,6 +98,7 @@ namespace DMTool.Tools
             this.btnConnectionCheck.Enabled = false;
 
             string TargetDbName = config.databaseInfo.DbName;
+            ServiceController sc = null;
             try
             {
                 this.btnShowDetail.Visible = true;
@@ -114,7 +116,7 @@ namespace DMTool.Tools
                     throw new Exception("Database Name is Null or Empty.");
 
                 // 서비스
-                ServiceController sc = new ServiceController(TargetServiceName);
+                sc = new ServiceController(TargetServiceName);
 
                 // 서비스상태 체크
                 this.SetLogViewer(LogLevel.INFO, $"Service Check to Status Start. [Service Name : '{TargetServiceName}']");
@@ -207,6 +209,7 @@ namespace DMTool.Tools
 
                 // Swap the marquee bar for a 0–100 bar so that SetProgressBar can set percentage
                 // values during the backup.
+                this.progressBar.Dispose();
                 this.progressBar = new ProgressBar()
                 {
                     Dock = DockStyle.Fill,           
@@ -229,6 +232,7 @@ namespace DMTool.Tools
                 // Only a failed check re-enables the check button, so the user can retry.
                 this.btnConnectionCheck.Enabled = true;
 
+                this.progressBar.Dispose();
                 this.progressBar = new ProgressBar()
                 {
                     Dock = DockStyle.Fill,           
@@ -241,6 +245,10 @@ namespace DMTool.Tools
                 this.label1.Text = "백업가능 여부 : 불가능";
                 this.SetLogViewer(LogLevel.ERROR, $"[{TargetDbName}] Database Check DB Error. result : {ex.Message}, {ex.StackTrace}");
                 MessageBox.Show("데이터베이스 검사 도중 오류가 발생했습니다." + "", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                sc?.Dispose();
             }
         }
 
@@ -273,8 +281,9 @@ namespace DMTool.Tools
                 }
 
 
-                // These buttons are re-enabled only on the success path. After an exception they
-                // stay disabled, and the check must be rerun to enable the backup again.
+                // These buttons are re-enabled together only on the success path. After an
+                // exception the check and folder buttons come back, and the check must be rerun
+                // to enable the backup again.
                 this.btnBackupStart.Enabled = false;
                 this.btnDir.Enabled = false;
                 this.txtLogViewer.Visible = true;
@@ -309,6 +318,8 @@ namespace DMTool.Tools
             }
             catch (Exception ex)
             {
+                this.btnConnectionCheck.Enabled = true;
+                this.btnDir.Enabled = true;
                 MessageBox.Show(ex.Message + " " + ex.StackTrace, "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }

@@ -84,7 +84,7 @@ namespace DMTool.Tools
 
             ServiceControllerStatus currentStatus;
 
-            ServiceController serviceController;
+            ServiceController serviceController = null;
 
             int serviceTimeout;
             int DbLocalTimeout;
@@ -111,12 +111,12 @@ namespace DMTool.Tools
 
                 TargetDbName = config.databaseInfo.DbName;
 
-                // 컨트롤에서 타임아웃 값 가져오기
-                serviceTimeout = System.Convert.ToInt32(txtServiceTimeout.Text);
+                // 컨트롤에서 타임아웃 값 가져오기 (소수점은 반올림)
+                serviceTimeout = System.Convert.ToInt32(System.Convert.ToDouble(txtServiceTimeout.Text, System.Globalization.CultureInfo.InvariantCulture));
                 // All three timeouts are parsed before the database name check. An empty or
                 // malformed box fails first, with a FormatException.
-                DbLocalTimeout = System.Convert.ToInt32(txtDbLocalTestTimeout.Text);
-                DbRemoteTimeout = System.Convert.ToInt32(txtDbRemoteTestTimeout.Text);
+                DbLocalTimeout = System.Convert.ToInt32(System.Convert.ToDouble(txtDbLocalTestTimeout.Text, System.Globalization.CultureInfo.InvariantCulture));
+                DbRemoteTimeout = System.Convert.ToInt32(System.Convert.ToDouble(txtDbRemoteTestTimeout.Text, System.Globalization.CultureInfo.InvariantCulture));
 
                 // The name is checked before any service access, so a missing config entry stops
                 // the run without touching the service.
@@ -293,6 +293,8 @@ namespace DMTool.Tools
             }
             finally
             {
+                serviceController?.Dispose();
+
                 // Unlike UcCheckDb, this does not hide the log afterwards. The log and the detail
                 // toggle stay visible after the run.
                 panelProgress.Visible = false;
@@ -337,8 +339,8 @@ namespace DMTool.Tools
                 e.Handled = false;
             }
 
-            // A second decimal point is rejected even though a single one is allowed. Any '.'
-            // still makes the later Convert.ToInt32 throw.
+            // A second decimal point is rejected even though a single one is allowed. A fraction
+            // is rounded to whole seconds when the check starts.
             if (e.KeyChar == '.' && (sender as TextBox).Text.IndexOf('.') > -1)
             {
                 e.Handled = true;

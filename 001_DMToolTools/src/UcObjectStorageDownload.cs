@@ -103,8 +103,8 @@ namespace DMTool.Tools
         }
 
         /// <summary>
-        /// This is async void and runs from the constructor. Exceptions from the web call or
-        /// deserialization are not caught here.
+        /// This is async void and runs from the constructor. An exception from the pass check's web
+        /// call or reply is shown in a message box, and the charge panel stays up.
         /// </summary>
         private async void InitControls()
         {
@@ -157,43 +157,49 @@ namespace DMTool.Tools
 
             ChargeAuthPanel.Visible = true;
 
-            var resText = await new SoaCall().WebApiCall(Config.Instance.AlimtalkUrl, RequestType.POST, $"/AdditionalService/v1/CloudBakFileDownloadAuth", Newtonsoft.Json.JsonConvert.SerializeObject(new
+            try
             {
-                acctID = config.configSection.StoreInfo.UserId,
-                pwd = config.configSection.StoreInfo.UserPw
-            }), "application/json");
+                var resText = await new SoaCall().WebApiCall(Config.Instance.AlimtalkUrl, RequestType.POST, $"/AdditionalService/v1/CloudBakFileDownloadAuth", Newtonsoft.Json.JsonConvert.SerializeObject(new
+                {
+                    acctID = config.configSection.StoreInfo.UserId,
+                    pwd = config.configSection.StoreInfo.UserPw
+                }), "application/json");
 
-            VacsAuthResponse response = JsonConvert.DeserializeObject<VacsAuthResponse>(resText);
-            // If the paid pass is still within VALIDITY_DATE, the charge panel stays hidden and
-            // downloads are open. Otherwise the balance is shown and the Ok button offers to
-            // charge.
-            if (DateTime.Now < response.body.VacsValidityInfo.VALIDITY_DATE)
-            {
-                ChargeAuthPanel.Visible = false;
+                VacsAuthResponse response = JsonConvert.DeserializeObject<VacsAuthResponse>(resText);
+                // If the paid pass is still within VALIDITY_DATE, the charge panel stays hidden and
+                // downloads are open. Otherwise the balance is shown and the Ok button offers to
+                // charge.
+                if (DateTime.Now < response.body.VacsValidityInfo.VALIDITY_DATE)
+                {
+                    ChargeAuthPanel.Visible = false;
+                }
+                else
+                {
+                    // The balance shown and checked in btnOk_Click is the sum of the two remaining
+                    // amounts, converted to int.
+                    RemainAmt = Convert.ToInt32(response.body.VacsInfo.IN_ACCT_REMAIN_AMT + response.body.VacsInfo.VCASH_ACCT_REMAIN_AMT);
+
+                    btnOk.Visible = true;
+                    this.textBox1.Text = "*클라우드 다운로드(유료) 서비스 안내 \r\n" +
+                        "클라우드 서버에 업로드 / 다운로드 시 실제 과금이 발생되는 서비스로 \r\n" +
+                        "현재 엔조이소프트에서 비용을 부담하고 있습니다. \r\n" +
+                        "따라서 매장 서비스 이용 시 유료로 진행됨을 양해부탁드립니다.\r\n" +
+                        "비용이 차감된 이후 24시간 동안은 마음껏 이용하실 수 있습니다.\r\n" +
+                        "\r\n" +
+                        "차감 계좌 : evrora 충전금계좌\r\n" +
+                        "차감 비용 : 건당 10,000원 \r\n" +
+                        "\r\n" +
+                        $"보유 충전금 : {RemainAmt.ToString()}원\r\n" +
+                        $"충전금 계좌번호 : {response.body.VacsInfo.IN_ACCT_NO}";
+                }
+
+
+                SetLogViewer(LogLevel.INFO, JsonConvert.SerializeObject(response, Formatting.Indented));
             }
-            else
+            catch (Exception ex)
             {
-                // The balance shown and checked in btnOk_Click is the sum of the two remaining
-                // amounts, converted to int.
-                RemainAmt = Convert.ToInt32(response.body.VacsInfo.IN_ACCT_REMAIN_AMT + response.body.VacsInfo.VCASH_ACCT_REMAIN_AMT);
-
-                btnOk.Visible = true;
-                this.textBox1.Text = "*클라우드 다운로드(유료) 서비스 안내 \r\n" +
-                    "클라우드 서버에 업로드 / 다운로드 시 실제 과금이 발생되는 서비스로 \r\n" +
-                    "현재 엔조이소프트에서 비용을 부담하고 있습니다. \r\n" +
-                    "따라서 매장 서비스 이용 시 유료로 진행됨을 양해부탁드립니다.\r\n" +
-                    "비용이 차감된 이후 24시간 동안은 마음껏 이용하실 수 있습니다.\r\n" +
-                    "\r\n" +
-                    "차감 계좌 : evrora 충전금계좌\r\n" +
-                    "차감 비용 : 건당 10,000원 \r\n" +
-                    "\r\n" +
-                    $"보유 충전금 : {RemainAmt.ToString()}원\r\n" +
-                    $"충전금 계좌번호 : {response.body.VacsInfo.IN_ACCT_NO}";
+                MessageBox.Show($"{ex.Message}", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-
-
-            SetLogViewer(LogLevel.INFO, JsonConvert.SerializeObject(response, Formatting.Indented));
-
 
         }
 
@@ -374,6 +380,9 @@ namespace DMTool.Tools
                 btnDownloadStart.Enabled = true;
                 btnRefresh.Enabled = true;
                 dgvObjectStorageFileList.Enabled = true;
+                // 실패한 다운로드의 합계가 다음 다운로드로 넘어가지 않도록
+                TotalDownloadedSize = 0;
+                TotalDownloadSize = 0;
             }
         }
 
@@ -391,8 +400,8 @@ namespace DMTool.Tools
             // runs after the percent is computed, so that event's bytes are not counted twice.
             if (e.TransferredBytes == e.TotalBytes)
             {
-                // TotalDownloadedSize and TotalDownloadSize are set back to 0 only after a
-                // successful run in btnDownloadStart_Click.
+                // TotalDownloadedSize and TotalDownloadSize are set back to 0 when DownloadStart
+                // ends, whether or not the run succeeded.
                 TotalDownloadedSize = TotalDownloadedSize + e.TotalBytes;
             }
             SetTotalProgressBar(totalProgress);

@@ -90,7 +90,7 @@ namespace DMTool.Tools
                     new DataColumn("Name", typeof(string)),
                     new DataColumn("CreationTime", typeof(string)),
                     new DataColumn("Size", typeof(string)),
-                    new DataColumn("LastWriteTime", typeof(string)),
+                    new DataColumn("LastWriteTime", typeof(DateTime)),
                     new DataColumn("FullName", typeof(string)),
            });
             dgvSqlLogFileList.DataSource = dtSqlLogFileList;
@@ -123,8 +123,8 @@ namespace DMTool.Tools
                 var files = errorlogDiretoryInfo.GetFiles("ERRORLOG*");
                 foreach (FileInfo fileInfo in files)
                 {
-                    // The DateTime and long values are stored in string columns, so sorting on
-                    // them is by text, not by date or size.
+                    // LastWriteTime is a DateTime column, so the sort after an analysis is by time;
+                    // the other DateTime and long values are stored as text.
                     dtSqlLogFileList.Rows.Add(new object[]
                     {
                         fileInfo.Name,
@@ -190,11 +190,11 @@ namespace DMTool.Tools
                                         // stripped, so 'sa'. becomes sa.
                                         string userId = loginFaildwords[13].Trim().TrimEnd('.').TrimStart('\'').TrimEnd('\'');
                                         string ipaddress = loginFaildwords[21].Trim().TrimEnd(']');
-                                        if (!ipaddress.Contains("203.0.113.10") &&
-                                           !ipaddress.Contains("203.0.113.134") &&
-                                           !ipaddress.Contains("203.0.113.144") &&
-                                           !ipaddress.Contains("203.0.113.146") &&
-                                           !ipaddress.Contains("203.0.113.240"))
+                                        if (ipaddress != "203.0.113.10" &&
+                                           ipaddress != "203.0.113.134" &&
+                                           ipaddress != "203.0.113.144" &&
+                                           ipaddress != "203.0.113.146" &&
+                                           ipaddress != "203.0.113.240")
                                         {
                                             // The key is the (address, user) pair, so the same
                                             // address trying two user names gives two rows.
@@ -217,11 +217,11 @@ namespace DMTool.Tools
                                         // as in the 22-token branch.
                                         string userId = loginFaildwords[13].Trim().TrimEnd('.').TrimStart('\'').TrimEnd('\'');
                                         string ipaddress = loginFaildwords[25].Trim().TrimEnd(']');
-                                        if (!ipaddress.Contains("203.0.113.10") &&
-                                            !ipaddress.Contains("203.0.113.134") &&
-                                            !ipaddress.Contains("203.0.113.144") &&
-                                            !ipaddress.Contains("203.0.113.146") &&
-                                            !ipaddress.Contains("203.0.113.240"))
+                                        if (ipaddress != "203.0.113.10" &&
+                                            ipaddress != "203.0.113.134" &&
+                                            ipaddress != "203.0.113.144" &&
+                                            ipaddress != "203.0.113.146" &&
+                                            ipaddress != "203.0.113.240")
                                         {
                                             logAccessUserInfos.AddOrUpdate(new Tuple<string, string>(ipaddress, userId), 1, (s, i) => { return i + 1; });
                                         }

@@ -263,17 +263,20 @@ namespace DMTool.Tools
 
         /// <summary>
         /// Order of checks: SQL Server service running, target database state, local connection,
-        /// remote connection through the web API. Any failure is logged and re-enables the buttons.
+        /// remote connection through the web API. Any failure is logged, re-enables the buttons
+        /// and is rethrown, so the restore does not start.
         /// </summary>
         private async Task ConnectionCheck()
         {
             string TargetDbName = config.databaseInfo.DbName;
+            ServiceController svc = null;
 
             try
             {
                 // Replaces the progressBar field with a marquee bar while the checks run. The
                 // restore callbacks write to this field, so it must be swapped back to a 0–100 bar
                 // before the restore starts.
+                progressBar?.Dispose();
                 progressBar = new ProgressBar
                 {
                     Dock = DockStyle.Fill,
@@ -309,7 +312,7 @@ namespace DMTool.Tools
 
                 /*############################################ Check List ############################################*/
                 /*1. SQL Server 서비스 실행 여부*/
-                ServiceController svc = new ServiceController(serviceName);
+                svc = new ServiceController(serviceName);
                 SetLogViewer(TalriTia.Logger.LogLevel.Information, "데이터베이스 복구전 검사를 시작합니다.");
 
                 SetLogViewer(TalriTia.Logger.LogLevel.Information, $"Service Check to Status Start. [Service Name : '{serviceName}']");
@@ -394,6 +397,7 @@ namespace DMTool.Tools
                         SetLogViewer(TalriTia.Logger.LogLevel.Information, $"Database Connection Test (Remote) Success. [result : {remoteConnectionResponse.header.IsSuccessful.ToString()}, {remoteConnectionResponse.header.ResultCode.ToString()}, {remoteConnectionResponse.header.ResultMsg.ToString()}]");
                     });
                 /*############################################ Check List ############################################*/
+                progressBar.Dispose();
                 progressBar = new ProgressBar
                 {
                     Dock = DockStyle.Fill,
@@ -411,6 +415,11 @@ namespace DMTool.Tools
                 panelProgress.Visible = false;
                 SetLogViewer(TalriTia.Logger.LogLevel.Error, $"[{TargetDbName}] Database Check DB Error. result : {ex.Message}, {ex.StackTrace}");
                 SetLogViewer(TalriTia.Logger.LogLevel.Error, "데이터베이스 복구전 검사 도중 오류가 발생했습니다.");
+                throw;
+            }
+            finally
+            {
+                svc?.Dispose();
             }
         }
 

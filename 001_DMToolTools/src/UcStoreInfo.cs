@@ -52,10 +52,12 @@ namespace DMTool.Tools
             // "DMTool.exe.config".
             string strConfigToolXML = strEXE + ".config";
 
-            Process p = new Process();
-            // Quote the path so a folder name with spaces reaches Notepad as one argument.
-            p.StartInfo = new ProcessStartInfo("Notepad.exe", "\"" + strConfigToolXML + "\"");
-            p.Start();
+            using (Process p = new Process())
+            {
+                // Quote the path so a folder name with spaces reaches Notepad as one argument.
+                p.StartInfo = new ProcessStartInfo("Notepad.exe", "\"" + strConfigToolXML + "\"");
+                p.Start();
+            }
         }
 
         private void ConfigChangedEventCallback(object sender, EventArgs e)

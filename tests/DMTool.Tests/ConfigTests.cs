@@ -34,29 +34,66 @@ namespace DMTool.Tests
             Assert.Contains("&quot;DbName&quot;:&quot;joymdb&quot;", saved);
         }
 
+        /// <summary>
+        /// Only a test's own call makes the center stand-in's auth paths answer with no body, as a
+        /// center that can't be reached.
+        /// </summary>
+        private static void SetCenterDown(bool down)
+        {
+            new TalriTia.RestAPI.SoaCall().WebApiCall("http://localhost:8081", TalriTia.RestAPI.RequestType.POST, "/stub/SetDown", $"{{\"down\":{down.ToString().ToLower()}}}").Wait();
+        }
+
         [Fact]
-        public async Task UnknownStoreFallsBackToSavedSettingsOrStopsWithoutThem()
+        public async Task RejectedStoreFailsAndADownCenterFallsBackToSavedSettingsOrStopsWithoutThem()
         {
             try
             {
-                AuthResponse self = await dm.Ui(() => config.LoadConfigFromWebApi(UnknownStore()));
+                // the center's refusal (no body) stands, though a store type is saved
+                AuthResponse rejected = await dm.Ui(() => config.LoadConfigFromWebApi(UnknownStore()));
+                Assert.False(rejected.header.IsSuccessful);
+                Assert.Equal(-1, rejected.header.ResultCode);
+                Assert.Equal("등록되지 않은 매장입니다.", rejected.header.ResultMsg);
+                Assert.False(config.IsLoginSuccess);
+
+                SetCenterDown(true);
+                config.configSection.StoreInfo.StoreType = "";
+                AuthResponse none = await dm.Ui(() => config.LoadConfigFromWebApi());
+                Assert.False(none.header.IsSuccessful);
+                Assert.Equal(-88, none.header.ResultCode);
+                Assert.False(config.IsLoginSuccess);
+
+                config.configSection.StoreInfo.StoreType = "PC방";
+                AuthResponse self = await dm.Ui(() => config.LoadConfigFromWebApi());
                 Assert.True(self.header.IsSuccessful);
                 Assert.Equal(20, self.header.ResultCode);
                 Assert.Equal("샘플 PC방", self.body.StoreInfo.StoreName);
                 Assert.True(config.IsLoginSuccess);
-
-                config.configSection.StoreInfo.StoreType = "";
-                AuthResponse none = await dm.Ui(() => config.LoadConfigFromWebApi(UnknownStore()));
-                Assert.False(none.header.IsSuccessful);
-                Assert.Equal(-88, none.header.ResultCode);
-                Assert.False(config.IsLoginSuccess);
             }
             finally
             {
+                SetCenterDown(false);
                 await dm.Ui(() => config.LoadConfigFromWebApi());
             }
             Assert.True(config.IsLoginSuccess);
             Assert.Equal("PC방", config.configSection.StoreInfo.StoreType);
+        }
+
+        [Fact]
+        public async Task AgentAuthenticationSendsTheCallersNewPasswordOverTheSavedOne()
+        {
+            try
+            {
+                config.configSection.StoreInfo.UserPw = "old";
+                AuthResponse auth = await dm.Ui(() => config.LoadConfigFromWebApi(new AuthRequest { ID = "sample01", PW = "new", KioskInfo = new DeviceInfo { SerialNo = "SN-0001", SubSerialNo = "SUB-0001" } }, "DMTool"));
+                Assert.True(auth.header.IsSuccessful);
+                Assert.Equal("new", config.configSection.StoreInfo.UserPw);
+            }
+            finally
+            {
+                config.configSection.StoreInfo.UserPw = "";
+                config.configSection.StoreInfo.SystemType = "";
+                await dm.Ui(() => config.LoadConfigFromWebApi());
+            }
         }
 
         [Fact]

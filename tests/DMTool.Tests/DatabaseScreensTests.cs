@@ -41,6 +41,11 @@ namespace DMTool.Tests
             Assert.Equal("데이터베이스 검사 도중 오류가 발생했습니다.", Click(backup, "btnCheckConnectionAndDb_Click", () => backupCheck.Enabled));
             Assert.Equal("백업가능 여부 : 불가능", dm.Ui(() => Field<Label>(backup, "label1").Text));
             Assert.False(dm.Ui(() => Field<Button>(backup, "btnBackupStart").Enabled));
+
+            // a backup that fails after a passed check (check button off) gives back check and folder
+            dm.Ui(() => { backupCheck.Enabled = false; Field<TextBox>(backup, "txtBackupTargetPath").Text = System.IO.Path.GetTempPath(); return 0; });
+            Assert.StartsWith("DB 로그인 정보는 암호화되어", Click(backup, "btnBackupStart_Click", () => true));
+            Assert.True(dm.Ui(() => backupCheck.Enabled && Field<Button>(backup, "btnDir").Enabled));
         }
     }
 }

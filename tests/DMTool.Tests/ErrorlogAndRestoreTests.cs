@@ -34,7 +34,8 @@ namespace DMTool.Tests
                 "2026-12-01 10:00:00.12 " + string.Format(Password, "sa", "198.51.100.7"),
                 "2026-12-01 10:00:01.12 " + string.Format(Password, "sa", "198.51.100.7"),
                 "2026-12-01 10:00:02.34 " + string.Format(Disabled, "admin", "198.51.100.8"),
-                "2026-12-01 10:00:03.56 " + string.Format(Password, "sa", "203.0.113.10")
+                "2026-12-01 10:00:03.56 " + string.Format(Password, "sa", "203.0.113.10"),
+                "2026-12-01 10:00:04.78 " + string.Format(Password, "sa", "203.0.113.100")
             }, new UTF8Encoding(false));
 
             UcReadErrorlog screen = dm.Open<UcReadErrorlog>();
@@ -49,9 +50,11 @@ namespace DMTool.Tests
             });
 
             Assert.Equal("비정상 접속시도 로그 분석이 완료되었습니다.", dm.LastMessage);
-            Assert.Equal(2, counts.Length);
+            Assert.Equal(3, counts.Length);
             Assert.Equal(new[] { "198.51.100.7", "sa", "3" }, counts[0]);
             Assert.Equal(new[] { "198.51.100.8", "admin", "2" }, counts[1]);
+            // only the excluded address itself is left out, not one that begins with it
+            Assert.Equal(new[] { "203.0.113.100", "sa", "1" }, counts[2]);
         }
 
         private string BackupFolder()
@@ -90,7 +93,7 @@ namespace DMTool.Tests
         }
 
         [Fact]
-        public async Task RestoreStopsAtTheHiddenDbLoginWithItsMessage()
+        public async Task RestoreStopsWhenThePreRestoreCheckFailsWithItsMessage()
         {
             UcRestoreDatabase screen = await OpenFolder(BackupFolder());
             int seen = dm.Ui(() => dm.Messages.Count);
@@ -106,7 +109,9 @@ namespace DMTool.Tests
 
             Assert.Equal("2026-12-02 09:00:00 으로 복원합니다. 계속 하시겠습니까?", dm.Ui(() => dm.Messages[seen]));
             Assert.Equal("[joymdb] 데이터베이스 복원 도중 오류가 발생했습니다.", dm.LastMessage);
-            Assert.Contains("[joymdb] 데이터베이스 복원 시작", dm.Ui(() => Field<TextBox>(screen, "txtLogViewer").Text));
+            string log = dm.Ui(() => Field<TextBox>(screen, "txtLogViewer").Text);
+            Assert.Contains("데이터베이스 복구전 검사 도중 오류가 발생했습니다.", log);
+            Assert.DoesNotContain("[joymdb] 데이터베이스 복원 시작", log);
             Assert.True(dm.Ui(() => Field<Button>(screen, "btnDir").Enabled));
         }
     }

@@ -1,10 +1,13 @@
 using Amazon.S3;
 using DMTool.Tools;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using TalriTia.Global;
 using TalriTia.RestAPI;
 using Xunit;
 using static DMTool.Tests.DMToolFixture;
@@ -65,6 +68,42 @@ namespace DMTool.Tests
         }
 
         [Fact]
+        public void PassCheckWithoutAnAnswerShowsItsErrorAndKeepsTheNotice()
+        {
+            StoreInfoElement storeInfo = Config.Instance.configSection.StoreInfo;
+            string userId = storeInfo.UserId;
+            List<Exception> unhandled = new List<Exception>();
+            ThreadExceptionEventHandler onUnhandled = (s, e) => unhandled.Add(e.Exception);
+            int seen = dm.Ui(() => dm.Messages.Count);
+            Form form = null;
+            try
+            {
+                // the billing stand-in answers an unknown account with no body
+                storeInfo.UserId = "nobody";
+                UcObjectStorageDownload screen = dm.Ui(() =>
+                {
+                    Application.ThreadException += onUnhandled;
+                    UcObjectStorageDownload uc = new UcObjectStorageDownload { Dock = DockStyle.Fill };
+                    form = new Form();
+                    form.Controls.Add(uc);
+                    form.Show();
+                    return uc;
+                });
+                dm.WaitUntil(() => dm.Messages.Count > seen || unhandled.Count > 0);
+
+                Assert.Empty(unhandled);
+                Assert.StartsWith(new NullReferenceException().Message.TrimEnd('.'), dm.LastMessage);
+                Assert.True(dm.Ui(() => Field<Panel>(screen, "ChargeAuthPanel").Visible));
+                Assert.False(dm.Ui(() => Field<Button>(screen, "btnOk").Visible));
+            }
+            finally
+            {
+                storeInfo.UserId = userId;
+                dm.Ui(() => { Application.ThreadException -= onUnhandled; form?.Close(); return 0; });
+            }
+        }
+
+        [Fact]
         public void ChargeIsRefusedAndTheNoticeStays()
         {
             UcObjectStorageDownload screen = dm.Open<UcObjectStorageDownload>();
@@ -105,6 +144,12 @@ namespace DMTool.Tests
                 });
                 WaitLoaded(screen);
                 Assert.False(dm.Ui(() => Field<Panel>(screen, "ChargeAuthPanel").Visible));
+
+                // a chain download that fails at its second file leaves no totals to the next one
+                string failing = Path.Combine(folder, "failing");
+                Directory.CreateDirectory(Path.Combine(failing, "JMD_20261201_090000.LBAK"));
+                await Assert.ThrowsAnyAsync<Exception>(() => Download(screen, 1, failing));
+                Directory.Delete(failing, true);
 
                 await Download(screen, 1, folder);
 

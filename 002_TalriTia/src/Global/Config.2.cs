@@ -113,6 +113,7 @@ namespace TalriTia.Global
         public StoreType storeType { get; private set; }
         public bool IsLoginSuccess { get; private set; }
         public bool AuthRunning { get; private set; }
+        private readonly object authRunningLock = new object();
 
         public string perfmonRepositoryDbName { get; private set; } = "DBA";
         public string perfmonRepositoryFilePathMdf { get; private set; } = @"C:\Program Files (x86)\EnjoySoft\sqlData";
@@ -339,18 +340,21 @@ namespace TalriTia.Global
                 DeviceInfo deviceInfo = GetDeviceInfo();
                 _request.KioskInfo = deviceInfo;
 
-                if (AuthRunning)
+                lock (authRunningLock)
                 {
-                    authResponse.header.IsSuccessful = false;
-                    authResponse.header.ResultCode = -77;
-                    authResponse.header.ResultMsg = "Agent 인증 실패(인증 프로세스 실행 중)";
-                    authResponse.body = null;
+                    if (AuthRunning)
+                    {
+                        authResponse.header.IsSuccessful = false;
+                        authResponse.header.ResultCode = -77;
+                        authResponse.header.ResultMsg = "Agent 인증 실패(인증 프로세스 실행 중)";
+                        authResponse.body = null;
 
-                    logger.Error($"[LoadConfigFromWebApi] authResponse: " + JsonConvert.SerializeObject(authResponse, Newtonsoft.Json.Formatting.Indented));
-                    return authResponse;
+                        logger.Error($"[LoadConfigFromWebApi] authResponse: " + JsonConvert.SerializeObject(authResponse, Newtonsoft.Json.Formatting.Indented));
+                        return authResponse;
+                    }
+                    else
+                        AuthRunning = true;
                 }
-                else
-                    AuthRunning = true;
 
                 if (!Common.IsInternetConnected())
                 {
@@ -393,7 +397,7 @@ namespace TalriTia.Global
                 if (!string.IsNullOrEmpty(appName) || !string.IsNullOrEmpty(configSection.StoreInfo.SystemType))
                 {
                     _targetUrl = "/api/InstantKiosk/Auth";
-                    if (!string.IsNullOrEmpty(configSection.StoreInfo.UserPw))
+                    if (string.IsNullOrEmpty(_request.PW) && !string.IsNullOrEmpty(configSection.StoreInfo.UserPw))
                     {
                         _request.PW = configSection.StoreInfo.UserPw;
                     }
@@ -427,6 +431,13 @@ namespace TalriTia.Global
                         {
                             logger.Error($"[LoadConfigFromWebApi] 서버 통신 오류");
                             throw new Exception("서버 통신 오류");
+                        }
+                        else if (responseFromServer.body == null)
+                        {
+                            // 본문 없는 응답(인증 거부)은 서버의 결과 그대로 실패 처리 (자체 인증 아님)
+                            IsLoginSuccess = false;
+                            authResponse.header.ResultCode = responseFromServer.header.ResultCode;
+                            authResponse.header.ResultMsg = responseFromServer.header.ResultMsg;
                         }
                         else
                         {
@@ -569,16 +580,19 @@ namespace TalriTia.Global
                     IsMainDbCurrent = authInfo.IsMainDb;
                 }
 
-                if (AuthRunning)
+                lock (authRunningLock)
                 {
-                    authResponse.header.IsSuccessful = false;
-                    authResponse.header.ResultCode = -77;
-                    authResponse.header.ResultMsg = "Agent 인증 실패(인증 프로세스 실행 중)";
-                    authResponse.body = null;
-                    return authResponse;
+                    if (AuthRunning)
+                    {
+                        authResponse.header.IsSuccessful = false;
+                        authResponse.header.ResultCode = -77;
+                        authResponse.header.ResultMsg = "Agent 인증 실패(인증 프로세스 실행 중)";
+                        authResponse.body = null;
+                        return authResponse;
+                    }
+                    else
+                        AuthRunning = true;
                 }
-                else
-                    AuthRunning = true;
 
                 if (!Common.IsInternetConnected())
                 {
@@ -600,6 +614,9 @@ namespace TalriTia.Global
                     {
                         IsLoginSuccess = false;
                     }
+
+                    if (responseFromServer.body == null)
+                        throw new Exception(responseFromServer.header.ResultMsg);
 
                     configSection.StoreInfo.IsEnable = responseFromServer.body.StoreInfo.UseYn == "Y" ? true : false;
                     configSection.StoreInfo.StoreIdx = responseFromServer.body.StoreInfo.StoreIdx;
@@ -636,6 +653,9 @@ namespace TalriTia.Global
                 catch (Exception ex)
                 {
                     logger.Error($"\n MethodName : {MethodBase.GetCurrentMethod().Name}\n Message : {ex.Message}\n StackTrace : {ex.StackTrace}\n");
+                    IsLoginSuccess = false;
+                    authResponse.header.ResultCode = -99;
+                    authResponse.header.ResultMsg = ex.Message;
                 }
 
                 // 로그 보내기 결과가 변경된 경우 로그 보내기를 다시 설정
