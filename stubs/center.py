@@ -45,7 +45,7 @@ def center(path, req, client_ip):
     if path == "/stub/SetDown":
         DOWN[0] = bool(req.get("down", True))
         return {"header": header(True, 0, "OK")}
-    if DOWN[0] and path in ("/api/Center/Auth", "/api/InstantKiosk/Auth", "/api/Center/UserLogin"):
+    if DOWN[0] and path in ("/api/Center/Auth", "/api/InstantKiosk/Auth"):
         return None
     if path in ("/api/Center/Auth", "/api/InstantKiosk/Auth"):
         kiosk = req.get("KioskInfo") or {}
