@@ -35,7 +35,7 @@ namespace DMTool.Tools
         private Panel panelProgress;
         private TextBox txtLogViewer;
         private Button btnShowDetail;
-        private Label label1;
+        private Label lblBackupAvailable;
         private Button btnConnectionCheck;
 
         public UcBackupDatabase()
@@ -94,7 +94,7 @@ namespace DMTool.Tools
             this.panelProgress.Controls.Clear();
             this.panelProgress.Controls.Add(this.progressBar);
             this.panelProgress.Visible = true;
-            this.label1.Text = "백업가능 여부 : 파악중";
+            this.lblBackupAvailable.Text = "백업가능 여부 : 파악중";
             this.btnConnectionCheck.Enabled = false;
 
             string TargetDbName = config.databaseInfo.DbName;
@@ -223,7 +223,7 @@ namespace DMTool.Tools
                 // Backup becomes available only after every step above has finished without
                 // throwing. The check button stays disabled on this path.
                 this.btnBackupStart.Enabled = true;
-                this.label1.Text = "백업가능 여부 : 가능";
+                this.lblBackupAvailable.Text = "백업가능 여부 : 가능";
                 MessageBox.Show("데이터베이스 검사가 완료되었습니다." + "", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 this.SetLogViewer(LogLevel.INFO, "데이터베이스 검사가 완료되었습니다.");
             }
@@ -242,7 +242,7 @@ namespace DMTool.Tools
 
                 this.panelProgress.Controls.Clear();
                 this.panelProgress.Controls.Add(this.progressBar);
-                this.label1.Text = "백업가능 여부 : 불가능";
+                this.lblBackupAvailable.Text = "백업가능 여부 : 불가능";
                 this.SetLogViewer(LogLevel.ERROR, $"[{TargetDbName}] Database Check DB Error. result : {ex.Message}, {ex.StackTrace}");
                 MessageBox.Show("데이터베이스 검사 도중 오류가 발생했습니다." + "", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -425,7 +425,7 @@ namespace DMTool.Tools
         {
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.btnConnectionCheck = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblBackupAvailable = new System.Windows.Forms.Label();
             this.btnShowDetail = new System.Windows.Forms.Button();
             this.btnBackupStart = new System.Windows.Forms.Button();
             this.txtLogViewer = new System.Windows.Forms.TextBox();
@@ -443,7 +443,7 @@ namespace DMTool.Tools
             | System.Windows.Forms.AnchorStyles.Right)));
             this.groupBox1.BackColor = System.Drawing.SystemColors.Control;
             this.groupBox1.Controls.Add(this.btnConnectionCheck);
-            this.groupBox1.Controls.Add(this.label1);
+            this.groupBox1.Controls.Add(this.lblBackupAvailable);
             this.groupBox1.Controls.Add(this.btnShowDetail);
             this.groupBox1.Controls.Add(this.btnBackupStart);
             this.groupBox1.Controls.Add(this.txtLogViewer);
@@ -469,15 +469,15 @@ namespace DMTool.Tools
             this.btnConnectionCheck.UseVisualStyleBackColor = true;
             this.btnConnectionCheck.Click += new System.EventHandler(this.btnCheckConnectionAndDb_Click);
             // 
-            // label1
+            // lblBackupAvailable
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new System.Drawing.Font("굴림", 9.75F);
-            this.label1.Location = new System.Drawing.Point(23, 97);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(140, 13);
-            this.label1.TabIndex = 8;
-            this.label1.Text = "백업가능 여부 : 미파악";
+            this.lblBackupAvailable.AutoSize = true;
+            this.lblBackupAvailable.Font = new System.Drawing.Font("굴림", 9.75F);
+            this.lblBackupAvailable.Location = new System.Drawing.Point(23, 97);
+            this.lblBackupAvailable.Name = "lblBackupAvailable";
+            this.lblBackupAvailable.Size = new System.Drawing.Size(140, 13);
+            this.lblBackupAvailable.TabIndex = 8;
+            this.lblBackupAvailable.Text = "백업가능 여부 : 미파악";
             // 
             // btnShowDetail
             // 

@@ -25,7 +25,7 @@ namespace DMTool.Tools
             this.txtDbLocalTestTimeout = new System.Windows.Forms.TextBox();
             this.label5 = new System.Windows.Forms.Label();
             this.txtServiceTimeout = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblServiceTimeout = new System.Windows.Forms.Label();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -42,7 +42,7 @@ namespace DMTool.Tools
             this.groupBox1.Controls.Add(this.txtDbLocalTestTimeout);
             this.groupBox1.Controls.Add(this.label5);
             this.groupBox1.Controls.Add(this.txtServiceTimeout);
-            this.groupBox1.Controls.Add(this.label1);
+            this.groupBox1.Controls.Add(this.lblServiceTimeout);
             this.groupBox1.Location = new System.Drawing.Point(0, 6);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new System.Drawing.Size(698, 335);
@@ -98,7 +98,7 @@ namespace DMTool.Tools
             this.txtDbLocalTestTimeout.Name = "txtDbLocalTestTimeout";
             this.txtDbLocalTestTimeout.Size = new System.Drawing.Size(48, 21);
             this.txtDbLocalTestTimeout.TabIndex = 8;
-            this.txtDbLocalTestTimeout.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtRemoteTimeout_KeyPress);
+            this.txtDbLocalTestTimeout.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtDbLocalTestTimeout_KeyPress);
             // 
             // label5
             // 
@@ -115,16 +115,16 @@ namespace DMTool.Tools
             this.txtServiceTimeout.Name = "txtServiceTimeout";
             this.txtServiceTimeout.Size = new System.Drawing.Size(48, 21);
             this.txtServiceTimeout.TabIndex = 1;
-            this.txtServiceTimeout.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtLocalTimeout_KeyPress);
+            this.txtServiceTimeout.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtServiceTimeout_KeyPress);
             // 
-            // label1
+            // lblServiceTimeout
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(116, 26);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(134, 12);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Service Start Timeout :";
+            this.lblServiceTimeout.AutoSize = true;
+            this.lblServiceTimeout.Location = new System.Drawing.Point(116, 26);
+            this.lblServiceTimeout.Name = "lblServiceTimeout";
+            this.lblServiceTimeout.Size = new System.Drawing.Size(134, 12);
+            this.lblServiceTimeout.TabIndex = 0;
+            this.lblServiceTimeout.Text = "Service Start Timeout :";
             // 
             // UcCheckDb
             // 
@@ -143,7 +143,7 @@ namespace DMTool.Tools
 
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.TextBox txtServiceTimeout;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblServiceTimeout;
         private System.Windows.Forms.TextBox txtDbLocalTestTimeout;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.TextBox txtLogViewer;

@@ -40,7 +40,7 @@ namespace DMTool.Tools
         private void InitControls()
         {
             //Service Start Timeout
-            this.label1.Visible = false;
+            this.lblServiceTimeout.Visible = false;
             // The service timeout box is hidden here and never read by this control. Only the
             // local connection timeout feeds the check.
             this.txtServiceTimeout.Visible = false;
@@ -180,7 +180,7 @@ namespace DMTool.Tools
             SetLogViewer(e.Message.ToString());
         }
 
-        private void txtLocalTimeout_KeyPress(object sender, KeyPressEventArgs e)
+        private void txtServiceTimeout_KeyPress(object sender, KeyPressEventArgs e)
         {
             // 숫자 또는 소수점만 허용
             if (!char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && e.KeyChar != '.')
@@ -201,10 +201,9 @@ namespace DMTool.Tools
         }
 
         /// <summary>
-        /// Unlike the other two filters, this one never sets Handled back to false. The designer
-        /// wires it to the local timeout box.
+        /// Unlike the other two filters, this one never sets Handled back to false.
         /// </summary>
-        private void txtRemoteTimeout_KeyPress(object sender, KeyPressEventArgs e)
+        private void txtDbLocalTestTimeout_KeyPress(object sender, KeyPressEventArgs e)
         {
             // 숫자 또는 소수점만 허용
             if (!char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && e.KeyChar != '.')

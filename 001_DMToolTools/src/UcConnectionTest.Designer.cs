@@ -89,7 +89,7 @@ namespace DMTool.Tools
             this.txtDbLocalTestTimeout.Name = "txtDbLocalTestTimeout";
             this.txtDbLocalTestTimeout.Size = new System.Drawing.Size(48, 21);
             this.txtDbLocalTestTimeout.TabIndex = 8;
-            this.txtDbLocalTestTimeout.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtRemoteTimeout_KeyPress);
+            this.txtDbLocalTestTimeout.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtDbLocalTestTimeout_KeyPress);
             // 
             // label5
             // 
@@ -117,7 +117,7 @@ namespace DMTool.Tools
             this.txtServiceTimeout.Name = "txtServiceTimeout";
             this.txtServiceTimeout.Size = new System.Drawing.Size(48, 21);
             this.txtServiceTimeout.TabIndex = 1;
-            this.txtServiceTimeout.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtLocalTimeout_KeyPress);
+            this.txtServiceTimeout.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtServiceTimeout_KeyPress);
             // 
             // label1
             // 

@@ -327,7 +327,7 @@ namespace DMTool.Tools
             SetLogViewer(e.Message.ToString());
         }
 
-        private void txtLocalTimeout_KeyPress(object sender, KeyPressEventArgs e)
+        private void txtServiceTimeout_KeyPress(object sender, KeyPressEventArgs e)
         {
             // 숫자 또는 소수점만 허용
             if (!char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && e.KeyChar != '.')
@@ -348,10 +348,9 @@ namespace DMTool.Tools
         }
 
         /// <summary>
-        /// The designer attaches this filter to the local timeout box, and the filter named for
-        /// local timeouts to the service timeout box.
+        /// Unlike the other two filters, this one never sets Handled back to false.
         /// </summary>
-        private void txtRemoteTimeout_KeyPress(object sender, KeyPressEventArgs e)
+        private void txtDbLocalTestTimeout_KeyPress(object sender, KeyPressEventArgs e)
         {
             // 숫자 또는 소수점만 허용
             if (!char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && e.KeyChar != '.')

@@ -17,7 +17,7 @@ namespace DMTool.Tools
         {
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.ChargeAuthPanel = new System.Windows.Forms.Panel();
-            this.textBox1 = new System.Windows.Forms.TextBox();
+            this.txtChargeNotice = new System.Windows.Forms.TextBox();
             this.btnOk = new System.Windows.Forms.Button();
             this.panelTotalProgress = new System.Windows.Forms.Panel();
             this.btnShowDetail = new System.Windows.Forms.Button();
@@ -27,7 +27,7 @@ namespace DMTool.Tools
             this.panelProgress = new System.Windows.Forms.Panel();
             this.btnRefresh = new System.Windows.Forms.Button();
             this.txtPath = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblFileListTitle = new System.Windows.Forms.Label();
             this.dgvObjectStorageFileList = new System.Windows.Forms.DataGridView();
             this.groupBox1.SuspendLayout();
             this.ChargeAuthPanel.SuspendLayout();
@@ -48,7 +48,7 @@ namespace DMTool.Tools
             this.groupBox1.Controls.Add(this.panelProgress);
             this.groupBox1.Controls.Add(this.btnRefresh);
             this.groupBox1.Controls.Add(this.txtPath);
-            this.groupBox1.Controls.Add(this.label1);
+            this.groupBox1.Controls.Add(this.lblFileListTitle);
             this.groupBox1.Controls.Add(this.dgvObjectStorageFileList);
             this.groupBox1.Location = new System.Drawing.Point(0, 6);
             this.groupBox1.Name = "groupBox1";
@@ -62,24 +62,24 @@ namespace DMTool.Tools
             this.ChargeAuthPanel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
             this.ChargeAuthPanel.Controls.Add(this.btnOk);
-            this.ChargeAuthPanel.Controls.Add(this.textBox1);
+            this.ChargeAuthPanel.Controls.Add(this.txtChargeNotice);
             this.ChargeAuthPanel.Location = new System.Drawing.Point(2, 168);
             this.ChargeAuthPanel.Name = "ChargeAuthPanel";
             this.ChargeAuthPanel.Size = new System.Drawing.Size(698, 188);
             this.ChargeAuthPanel.TabIndex = 18;
             // 
-            // textBox1
+            // txtChargeNotice
             // 
-            this.textBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.txtChargeNotice.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBox1.Font = new System.Drawing.Font("굴림", 11F);
-            this.textBox1.Location = new System.Drawing.Point(6, 3);
-            this.textBox1.Multiline = true;
-            this.textBox1.Name = "textBox1";
-            this.textBox1.ReadOnly = true;
-            this.textBox1.Size = new System.Drawing.Size(683, 182);
-            this.textBox1.TabIndex = 11;
-            this.textBox1.Visible = false;
+            this.txtChargeNotice.Font = new System.Drawing.Font("굴림", 11F);
+            this.txtChargeNotice.Location = new System.Drawing.Point(6, 3);
+            this.txtChargeNotice.Multiline = true;
+            this.txtChargeNotice.Name = "txtChargeNotice";
+            this.txtChargeNotice.ReadOnly = true;
+            this.txtChargeNotice.Size = new System.Drawing.Size(683, 182);
+            this.txtChargeNotice.TabIndex = 11;
+            this.txtChargeNotice.Visible = false;
             // 
             // btnOk
             // 
@@ -163,7 +163,7 @@ namespace DMTool.Tools
             this.btnRefresh.TabIndex = 12;
             this.btnRefresh.Text = "리스트 갱신";
             this.btnRefresh.UseVisualStyleBackColor = true;
-            this.btnRefresh.Click += new System.EventHandler(this.button1_Click);
+            this.btnRefresh.Click += new System.EventHandler(this.btnRefresh_Click);
             // 
             // txtPath
             // 
@@ -175,16 +175,16 @@ namespace DMTool.Tools
             this.txtPath.Size = new System.Drawing.Size(601, 21);
             this.txtPath.TabIndex = 11;
             // 
-            // label1
+            // lblFileListTitle
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new System.Drawing.Font("굴림", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(129)));
-            this.label1.Location = new System.Drawing.Point(6, 37);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(28, 13);
-            this.label1.TabIndex = 13;
-            this.label1.Text = "123";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.lblFileListTitle.AutoSize = true;
+            this.lblFileListTitle.Font = new System.Drawing.Font("굴림", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(129)));
+            this.lblFileListTitle.Location = new System.Drawing.Point(6, 37);
+            this.lblFileListTitle.Name = "lblFileListTitle";
+            this.lblFileListTitle.Size = new System.Drawing.Size(28, 13);
+            this.lblFileListTitle.TabIndex = 13;
+            this.lblFileListTitle.Text = "123";
+            this.lblFileListTitle.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
             // dgvObjectStorageFileList
             // 
@@ -221,7 +221,7 @@ namespace DMTool.Tools
         private System.Windows.Forms.DataGridView dgvObjectStorageFileList;
         private System.Windows.Forms.Button btnRefresh;
         private System.Windows.Forms.TextBox txtPath;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblFileListTitle;
         private System.Windows.Forms.Panel panelProgress;
         private System.Windows.Forms.Panel panelTotalProgress;
         private System.Windows.Forms.Button btnShowDetail;
@@ -230,6 +230,6 @@ namespace DMTool.Tools
         private System.Windows.Forms.TextBox txtTargetPath;
         private System.Windows.Forms.Panel ChargeAuthPanel;
         private System.Windows.Forms.Button btnOk;
-        private System.Windows.Forms.TextBox textBox1;
+        private System.Windows.Forms.TextBox txtChargeNotice;
     }
 }

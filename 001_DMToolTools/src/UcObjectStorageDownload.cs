@@ -97,9 +97,9 @@ namespace DMTool.Tools
             this.txtLogViewer.ReadOnly = true;
             this.btnShowDetail.Visible = false;
             this.btnOk.Visible = false;
-            this.textBox1.Visible = true;
+            this.txtChargeNotice.Visible = true;
 
-            this.label1.Text = Config.Instance.configSection.StoreInfo.StoreName + " 백업파일 리스트";
+            this.lblFileListTitle.Text = Config.Instance.configSection.StoreInfo.StoreName + " 백업파일 리스트";
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace DMTool.Tools
                     RemainAmt = Convert.ToInt32(response.body.VacsInfo.IN_ACCT_REMAIN_AMT + response.body.VacsInfo.VCASH_ACCT_REMAIN_AMT);
 
                     btnOk.Visible = true;
-                    this.textBox1.Text = "*클라우드 다운로드(유료) 서비스 안내 \r\n" +
+                    this.txtChargeNotice.Text = "*클라우드 다운로드(유료) 서비스 안내 \r\n" +
                         "클라우드 서버에 업로드 / 다운로드 시 실제 과금이 발생되는 서비스로 \r\n" +
                         "현재 엔조이소프트에서 비용을 부담하고 있습니다. \r\n" +
                         "따라서 매장 서비스 이용 시 유료로 진행됨을 양해부탁드립니다.\r\n" +
@@ -502,7 +502,7 @@ namespace DMTool.Tools
             TotalProgressBar.InvokeIfRequired(s => { s.Value = percent; }); ;
         }
 
-        private async void button1_Click(object sender, EventArgs e)
+        private async void btnRefresh_Click(object sender, EventArgs e)
         {
             await GetObjectStorageFileList();
         }

@@ -25,7 +25,7 @@ namespace DMTool.Tools
         private void InitializeComponent()
         {
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.btnDownloadStart = new System.Windows.Forms.Button();
+            this.btnAnalysisStart = new System.Windows.Forms.Button();
             this.dgvConnectionFailedLog = new System.Windows.Forms.DataGridView();
             this.panelProgress = new System.Windows.Forms.Panel();
             this.dgvSqlLogFileList = new System.Windows.Forms.DataGridView();
@@ -41,7 +41,7 @@ namespace DMTool.Tools
             | System.Windows.Forms.AnchorStyles.Right)));
             this.groupBox1.Controls.Add(this.dgvSqlLogFileList);
             this.groupBox1.Controls.Add(this.panelProgress);
-            this.groupBox1.Controls.Add(this.btnDownloadStart);
+            this.groupBox1.Controls.Add(this.btnAnalysisStart);
             this.groupBox1.Controls.Add(this.dgvConnectionFailedLog);
             this.groupBox1.Location = new System.Drawing.Point(0, 3);
             this.groupBox1.Name = "groupBox1";
@@ -50,16 +50,16 @@ namespace DMTool.Tools
             this.groupBox1.TabStop = false;
             this.groupBox1.Text = "Connection failed log";
             // 
-            // btnDownloadStart
+            // btnAnalysisStart
             // 
-            this.btnDownloadStart.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnDownloadStart.Location = new System.Drawing.Point(615, 185);
-            this.btnDownloadStart.Name = "btnDownloadStart";
-            this.btnDownloadStart.Size = new System.Drawing.Size(75, 23);
-            this.btnDownloadStart.TabIndex = 17;
-            this.btnDownloadStart.Text = "실행";
-            this.btnDownloadStart.UseVisualStyleBackColor = true;
-            this.btnDownloadStart.Click += new System.EventHandler(this.btnDownloadStart_Click);
+            this.btnAnalysisStart.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnAnalysisStart.Location = new System.Drawing.Point(615, 185);
+            this.btnAnalysisStart.Name = "btnAnalysisStart";
+            this.btnAnalysisStart.Size = new System.Drawing.Size(75, 23);
+            this.btnAnalysisStart.TabIndex = 17;
+            this.btnAnalysisStart.Text = "실행";
+            this.btnAnalysisStart.UseVisualStyleBackColor = true;
+            this.btnAnalysisStart.Click += new System.EventHandler(this.btnAnalysisStart_Click);
             // 
             // dgvConnectionFailedLog
             // 
@@ -116,7 +116,7 @@ namespace DMTool.Tools
 
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.DataGridView dgvConnectionFailedLog;
-        private System.Windows.Forms.Button btnDownloadStart;
+        private System.Windows.Forms.Button btnAnalysisStart;
         private System.Windows.Forms.Panel panelProgress;
         private System.Windows.Forms.DataGridView dgvSqlLogFileList;
     }

@@ -152,8 +152,8 @@ namespace DMTool.Tools
             {
                 // The button stays disabled while the analysis runs, so a second click cannot
                 // start an overlapping run. The finally block always re-enables it.
-                btnDownloadStart.Enabled = false;
-                btnDownloadStart.Text = "실행중";
+                btnAnalysisStart.Enabled = false;
+                btnAnalysisStart.Text = "실행중";
                 progressBar.MarqueeAnimationSpeed = 10;
                 panelProgress.Visible = true;
 
@@ -268,12 +268,12 @@ namespace DMTool.Tools
                 // start of each run.
                 progressBar.MarqueeAnimationSpeed = 0;
                 panelProgress.Visible = false;
-                btnDownloadStart.Enabled = true;
-                btnDownloadStart.Text = "실행";
+                btnAnalysisStart.Enabled = true;
+                btnAnalysisStart.Text = "실행";
             }
         }
 
-        private async void btnDownloadStart_Click(object sender, EventArgs e)
+        private async void btnAnalysisStart_Click(object sender, EventArgs e)
         {
             await RunAnalysSqlLogFile(dgvSqlLogFileList.SelectedRows);
         }

@@ -354,13 +354,13 @@ namespace DMTool.Tools
                 await Task.Run(
                     async () =>
                     {
-                        var upd = false;
+                        var IsDbConnCheck = false;
 
                         SetLogViewer(TalriTia.Logger.LogLevel.Information, $"Database Connection Test (Local) start. [DbName : '{TargetDbName}', Connection Timeout : {DbLocalTimeout.ToString()}]");
 
-                        upd = await new TalriTia.DatabaseManager.DatabaseManager().DatabaseConnectionTest(TargetDbName, DbLocalTimeout);
+                        IsDbConnCheck = await new TalriTia.DatabaseManager.DatabaseManager().DatabaseConnectionTest(TargetDbName, DbLocalTimeout);
 
-                        SetLogViewer(TalriTia.Logger.LogLevel.Information, $"Database Connection Test (Local) Success. [result : {upd.ToString()}]");
+                        SetLogViewer(TalriTia.Logger.LogLevel.Information, $"Database Connection Test (Local) Success. [result : {IsDbConnCheck.ToString()}]");
                     });
 
                 await Task.Run(
@@ -442,7 +442,7 @@ namespace DMTool.Tools
                 // duplicates.
                 dtBackupFileList.Clear();
 
-                bool IsFireBirdZip = false;
+                bool IsFullBackupFound = false;
 
                 // Files are taken in name order. Nothing is listed until the first ".FBAK" file is
                 // seen, so files whose names sort before it never appear. After that, every
@@ -450,9 +450,9 @@ namespace DMTool.Tools
                 foreach (FileInfo file in directoryInfoBase.GetFiles(config.GetSearchPattern()).OrderBy(x => x.Name))
                 {
                     if (file.Extension.ToString() == ".FBAK")
-                        IsFireBirdZip = true;
+                        IsFullBackupFound = true;
 
-                    if (IsFireBirdZip)
+                    if (IsFullBackupFound)
                     {
                         dtBackupFileList.Rows.Add
                             (

@@ -12,7 +12,7 @@ namespace DMTool.Tools
         private System.ComponentModel.IContainer components;
         private Panel panelMain;
         private TextBox txtLogViewer;
-        private Button button1;
+        private Button btnViewConfigFile;
 
         public static UcStoreInfo Instance { get { return lazy.Value; } }
         private Config config = Config.Instance;
@@ -45,7 +45,7 @@ namespace DMTool.Tools
             RefleshConfigurations();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnViewConfigFile_Click(object sender, EventArgs e)
         {
             string strEXE = Application.ExecutablePath;
             // The settings file sits beside the executable, so "DMTool.exe" gives
@@ -102,13 +102,13 @@ namespace DMTool.Tools
         private void InitializeComponent()
         {
             panelMain = new Panel();
-            button1 = new Button();
+            btnViewConfigFile = new Button();
             txtLogViewer = new TextBox();
             panelMain.SuspendLayout();
             this.SuspendLayout();
 
             panelMain.BackColor = System.Drawing.SystemColors.Control;
-            panelMain.Controls.Add(button1);
+            panelMain.Controls.Add(btnViewConfigFile);
             panelMain.Controls.Add(txtLogViewer);
             panelMain.Dock = DockStyle.Fill;
             panelMain.Location = new System.Drawing.Point(0, 0);
@@ -116,14 +116,14 @@ namespace DMTool.Tools
             panelMain.Size = new System.Drawing.Size(698, 341);
             panelMain.TabIndex = 0;
 
-            button1.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            button1.Location = new System.Drawing.Point(514, 307);
-            button1.Name = "button1";
-            button1.Size = new System.Drawing.Size(177, 23);
-            button1.TabIndex = 9;
-            button1.Text = "View Configuration File";
-            button1.UseVisualStyleBackColor = true;
-            button1.Click += button1_Click;
+            btnViewConfigFile.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            btnViewConfigFile.Location = new System.Drawing.Point(514, 307);
+            btnViewConfigFile.Name = "btnViewConfigFile";
+            btnViewConfigFile.Size = new System.Drawing.Size(177, 23);
+            btnViewConfigFile.TabIndex = 9;
+            btnViewConfigFile.Text = "View Configuration File";
+            btnViewConfigFile.UseVisualStyleBackColor = true;
+            btnViewConfigFile.Click += btnViewConfigFile_Click;
 
             txtLogViewer.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             txtLogViewer.Location = new System.Drawing.Point(8, 14);

@@ -39,7 +39,7 @@ namespace DMTool.Tests
             UcBackupDatabase backup = dm.Open<UcBackupDatabase>();
             Button backupCheck = dm.Ui(() => Field<Button>(backup, "btnConnectionCheck"));
             Assert.Equal("데이터베이스 검사 도중 오류가 발생했습니다.", Click(backup, "btnCheckConnectionAndDb_Click", () => backupCheck.Enabled));
-            Assert.Equal("백업가능 여부 : 불가능", dm.Ui(() => Field<Label>(backup, "label1").Text));
+            Assert.Equal("백업가능 여부 : 불가능", dm.Ui(() => Field<Label>(backup, "lblBackupAvailable").Text));
             Assert.False(dm.Ui(() => Field<Button>(backup, "btnBackupStart").Enabled));
 
             // a backup that fails after a passed check (check button off) gives back check and folder

@@ -62,7 +62,7 @@ namespace DMTool.Tests
             Assert.True(dm.Ui(() => Field<Button>(screen, "btnOk").Visible));
             // the started window leaves the screen its designed size: rows show above the notice
             Assert.True(dm.Ui(() => Field<DataGridView>(screen, "dgvObjectStorageFileList").DisplayedRowCount(false)) >= 3);
-            string notice = dm.Ui(() => Field<TextBox>(screen, "textBox1").Text);
+            string notice = dm.Ui(() => Field<TextBox>(screen, "txtChargeNotice").Text);
             Assert.Contains("보유 충전금 : 30000원", notice);
             Assert.Contains("충전금 계좌번호 : 000-0000-0000", notice);
         }
