@@ -179,8 +179,6 @@ namespace DMTool.Tools
                 {
                     // The remote test asks the web API to connect to the configured external IP
                     // and port, with a 30-second connection timeout.
-                    RemoteConnectionResponse response = new RemoteConnectionResponse();
-
                     this.SetLogViewer(LogLevel.INFO, $"Database Connection Test (Remote) start. [DbName : '{TargetDbName}', Connection Timeout : {DbRemoteTimeout}]");
 
                     SoaCall soaCall = new SoaCall();
@@ -194,7 +192,7 @@ namespace DMTool.Tools
                                                                   ConnTimeout = DbRemoteTimeout
                                                               }),
                                                               token_type: "application/json");
-                    response = JsonConvert.DeserializeObject<RemoteConnectionResponse>(result);
+                    RemoteConnectionResponse response = JsonConvert.DeserializeObject<RemoteConnectionResponse>(result);
 
                     // A response whose header reports failure is turned into an exception, so the
                     // whole check counts as failed.
@@ -224,7 +222,7 @@ namespace DMTool.Tools
                 // throwing. The check button stays disabled on this path.
                 this.btnBackupStart.Enabled = true;
                 this.lblBackupAvailable.Text = "백업가능 여부 : 가능";
-                MessageBox.Show("데이터베이스 검사가 완료되었습니다." + "", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show("데이터베이스 검사가 완료되었습니다.", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 this.SetLogViewer(LogLevel.INFO, "데이터베이스 검사가 완료되었습니다.");
             }
             catch (Exception ex)
@@ -244,7 +242,7 @@ namespace DMTool.Tools
                 this.panelProgress.Controls.Add(this.progressBar);
                 this.lblBackupAvailable.Text = "백업가능 여부 : 불가능";
                 this.SetLogViewer(LogLevel.ERROR, $"[{TargetDbName}] Database Check DB Error. result : {ex.Message}, {ex.StackTrace}");
-                MessageBox.Show("데이터베이스 검사 도중 오류가 발생했습니다." + "", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("데이터베이스 검사 도중 오류가 발생했습니다.", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -259,7 +257,7 @@ namespace DMTool.Tools
             {
                 if (string.IsNullOrEmpty(this.txtBackupTargetPath.Text))
                 {
-                    MessageBox.Show($"'{"백업할 위치"}'을(를) 찾을 수 없습니다." + "", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("'백업할 위치'을(를) 찾을 수 없습니다.", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
@@ -268,7 +266,7 @@ namespace DMTool.Tools
                 DirectoryInfo dir = new DirectoryInfo(this.txtBackupTargetPath.Text);
                 if (!dir.Exists)
                 {
-                    MessageBox.Show($"'{this.txtBackupTargetPath.Text}'을(를) 찾을 수 없습니다. " + "", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show($"'{this.txtBackupTargetPath.Text}'을(를) 찾을 수 없습니다. ", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
@@ -276,7 +274,7 @@ namespace DMTool.Tools
                 string TargetDbName = config.databaseInfo.DbName;
                 if (string.IsNullOrEmpty(TargetDbName))
                 {
-                    MessageBox.Show($"대상 데이터베이스을(를) 찾을 수 없습니다. 관리자에게 문의하세요." + "", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("대상 데이터베이스을(를) 찾을 수 없습니다. 관리자에게 문의하세요.", "오류발생", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
@@ -312,7 +310,7 @@ namespace DMTool.Tools
                                                     );
 
                 this.SetLogViewer(LogLevel.INFO, "========================= Backup Database End =========================");
-                MessageBox.Show($"[{TargetDbName}] 데이터베이스 백업이 완료되었습니다." + "", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show($"[{TargetDbName}] 데이터베이스 백업이 완료되었습니다.", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 this.btnBackupStart.Enabled = true;
                 this.btnDir.Enabled = true;
             }

@@ -235,10 +235,9 @@ namespace DMTool.Tools
                 // Remote Database 연결 테스트
                 await Task.Run(async () =>
                 {
-                    // The response starts as an empty object. If deserialization returns null,
-                    // reading header below throws a NullReferenceException, which is reported as a
-                    // general error.
-                    RemoteConnectionResponse Result = new RemoteConnectionResponse();
+                    // If deserialization returns null, reading header below throws a
+                    // NullReferenceException, which is reported as a general error.
+                    RemoteConnectionResponse Result;
 
                     try
                     {

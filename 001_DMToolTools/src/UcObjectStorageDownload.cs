@@ -423,8 +423,8 @@ namespace DMTool.Tools
             try
             {
                 string[] temp = fileFullName.Split(new string[] { "/" }, StringSplitOptions.None);
-                string[] strArray = temp[temp.Length - 1].ToString().Substring(0, temp[temp.Length - 1].ToString().IndexOf(".")).ToString().Split(new string[] { "_" }, StringSplitOptions.None);
-                result = DateTime.ParseExact(strArray[strArray.Length - 2].ToString() + strArray[strArray.Length - 1].ToString(), "yyyyMMddHHmmss", null).ToString("yyyy-MM-dd HH:mm:ss");
+                string[] strArray = temp[temp.Length - 1].Substring(0, temp[temp.Length - 1].IndexOf(".")).Split(new string[] { "_" }, StringSplitOptions.None);
+                result = DateTime.ParseExact(strArray[strArray.Length - 2] + strArray[strArray.Length - 1], "yyyyMMddHHmmss", null).ToString("yyyy-MM-dd HH:mm:ss");
             }
             catch
             {
@@ -445,7 +445,7 @@ namespace DMTool.Tools
             {
                 string[] temp = fileFullName.Split(new string[] { "/" }, StringSplitOptions.None);
 
-                result = temp[temp.Length - 1].ToString().Substring(0, temp[temp.Length - 1].ToString().IndexOf("."));
+                result = temp[temp.Length - 1].Substring(0, temp[temp.Length - 1].IndexOf("."));
             }
             catch
             {
@@ -464,7 +464,7 @@ namespace DMTool.Tools
             try
             {
                 string[] temp = fileFullName.Split(new string[] { "." }, StringSplitOptions.None);
-                result = temp[temp.Length - 1].ToString();
+                result = temp[temp.Length - 1];
             }
             catch
             {
@@ -494,12 +494,12 @@ namespace DMTool.Tools
         private void SetProgressBar(int percent)
         {
             logger.Info(percent.ToString());
-            progressBar.InvokeIfRequired(s => { s.Value = percent; }); ;
+            progressBar.InvokeIfRequired(s => { s.Value = percent; });
         }
         private void SetTotalProgressBar(int percent)
         {
             logger.Info(percent.ToString());
-            TotalProgressBar.InvokeIfRequired(s => { s.Value = percent; }); ;
+            TotalProgressBar.InvokeIfRequired(s => { s.Value = percent; });
         }
 
         private async void btnRefresh_Click(object sender, EventArgs e)

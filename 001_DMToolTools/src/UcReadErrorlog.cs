@@ -170,7 +170,7 @@ namespace DMTool.Tools
                     {
                         // FileShare.ReadWrite lets the log be opened while the server still has it
                         // open for writing.
-                        using (FileStream fs = new FileStream(fi.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, (int)(4 * 1024), FileOptions.Asynchronous))
+                        using (FileStream fs = new FileStream(fi.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 4 * 1024, FileOptions.Asynchronous))
                         using (var textReader = new StreamReader(fs, Encoding.UTF8))
                         {
                             string currentLine = null;

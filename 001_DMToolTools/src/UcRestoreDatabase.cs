@@ -209,7 +209,7 @@ namespace DMTool.Tools
 
                 // The list holds at least the current row's file here, because the CurrentRow
                 // check passed and MultiSelect is off.
-                if (DialogResult.OK == MessageBox.Show(backupFileInfoList[0].CreationDate.ToString() + " 으로 복원합니다. 계속 하시겠습니까?", "", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation))
+                if (DialogResult.OK == MessageBox.Show(backupFileInfoList[0].CreationDate + " 으로 복원합니다. 계속 하시겠습니까?", "", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation))
                 {
                     // Buttons stay disabled for the whole check-and-restore sequence, so a second
                     // restore or a folder change cannot start midway.
@@ -366,14 +366,12 @@ namespace DMTool.Tools
                 await Task.Run(
                     async () =>
                     {
-                        RemoteConnectionResponse remoteConnectionResponse = new RemoteConnectionResponse();
-
                         SetLogViewer(TalriTia.Logger.LogLevel.Information, $"Database Connection Test (Remote) start. [DbName : '{TargetDbName}', Connection Timeout : {DbRemoteTimeout.ToString()}]");
 
                         SoaCall soaCall = new SoaCall();
                         // The request carries the external IP and port from config together with
                         // the 30-second remote timeout.
-                        remoteConnectionResponse = JsonConvert.DeserializeObject<RemoteConnectionResponse>(
+                        RemoteConnectionResponse remoteConnectionResponse = JsonConvert.DeserializeObject<RemoteConnectionResponse>(
                             await soaCall.WebApiCall(
                                     "http://api-comm.example:8081",
                                     RequestType.POST,
@@ -449,7 +447,7 @@ namespace DMTool.Tools
                 // matching file is listed.
                 foreach (FileInfo file in directoryInfoBase.GetFiles(config.GetSearchPattern()).OrderBy(x => x.Name))
                 {
-                    if (file.Extension.ToString() == ".FBAK")
+                    if (file.Extension == ".FBAK")
                         IsFullBackupFound = true;
 
                     if (IsFullBackupFound)
@@ -459,7 +457,7 @@ namespace DMTool.Tools
                                 file.Name,
                                 file.FullName,
                                 GetCreationDate(file.Name),
-                                file.Extension.ToString(),
+                                file.Extension,
                                 (Math.Round(Convert.ToDouble(file.Length) / 1024 / 1024 / 1024, 2)).ToString()
                             );
                     }
@@ -516,10 +514,10 @@ namespace DMTool.Tools
                 // Takes the text before the first dot and splits it on "_". The last two parts,
                 // joined, must form exactly 14 digits in yyyyMMddHHmmss form. Only "/" is treated
                 // as a path separator, which is harmless because callers pass file.Name.
-                string[] tmp2 = tmp1[tmp1.Length - 1].ToString().Substring(0, tmp1[tmp1.Length - 1].ToString().IndexOf(".") ).ToString().Split(new string[] { "_" }, StringSplitOptions.None);
+                string[] tmp2 = tmp1[tmp1.Length - 1].Substring(0, tmp1[tmp1.Length - 1].IndexOf(".") ).Split(new string[] { "_" }, StringSplitOptions.None);
 
                 // Any parse failure or short name falls through to the empty string.
-                creationDate = (DateTime.ParseExact(tmp2[tmp2.Length - 2].ToString() + tmp2[tmp2.Length - 1].ToString(), "yyyyMMddHHmmss", null)).ToString("yyyy-MM-dd HH:mm:ss");
+                creationDate = (DateTime.ParseExact(tmp2[tmp2.Length - 2] + tmp2[tmp2.Length - 1], "yyyyMMddHHmmss", null)).ToString("yyyy-MM-dd HH:mm:ss");
             }
             catch { }
 
@@ -573,7 +571,7 @@ namespace DMTool.Tools
         private void StatementCompletedEventCallBack(object sender, StatementCompletedEventArgs e)
         {
             this.SetLogViewer(TalriTia.Logger.LogLevel.Information, "StatementCompleted !! : " + e.RecordCount.ToString());
-            this.SetProgressBar((int)e.RecordCount);
+            this.SetProgressBar(e.RecordCount);
         }
         #endregion
     }

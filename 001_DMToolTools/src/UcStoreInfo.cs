@@ -79,10 +79,9 @@ namespace DMTool.Tools
             txtLogViewer.AppendText(JsonConvert.SerializeObject(databaseInfo, Formatting.Indented) + Environment.NewLine);
 
 
-            ObjectStorageConfig obj = new ObjectStorageConfig();
             // Blank the fields on a clone so the live settings keep their endpoint and keys, and
             // only the shown copy loses them.
-            obj = (ObjectStorageConfig)config.databaseInfo.ObjectStorageConfig.Clone();
+            ObjectStorageConfig obj = (ObjectStorageConfig)config.databaseInfo.ObjectStorageConfig.Clone();
             obj.ObjectEndPoint = "";
             obj.ObjectAccessKey = "";
             obj.ObjectSecretKey = "";

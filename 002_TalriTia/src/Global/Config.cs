@@ -450,7 +450,7 @@ namespace TalriTia.Global
                                 IsLoginSuccess = false;
                             }
 
-                            this.configSection.StoreInfo.IsEnable = responseFromServer.body.StoreInfo.UseYn == "Y" ? true : false;
+                            this.configSection.StoreInfo.IsEnable = responseFromServer.body.StoreInfo.UseYn == "Y";
                             this.configSection.StoreInfo.StoreIdx = responseFromServer.body.StoreInfo.StoreIdx;
                             this.configSection.StoreInfo.StoreName = responseFromServer.body.StoreInfo.StoreName;
                             this.configSection.StoreInfo.StoreType = responseFromServer.body.StoreInfo.StoreType;
@@ -618,7 +618,7 @@ namespace TalriTia.Global
                     if (responseFromServer.body == null)
                         throw new Exception(responseFromServer.header.ResultMsg);
 
-                    configSection.StoreInfo.IsEnable = responseFromServer.body.StoreInfo.UseYn == "Y" ? true : false;
+                    configSection.StoreInfo.IsEnable = responseFromServer.body.StoreInfo.UseYn == "Y";
                     configSection.StoreInfo.StoreIdx = responseFromServer.body.StoreInfo.StoreIdx;
                     configSection.StoreInfo.StoreName = responseFromServer.body.StoreInfo.StoreName;
                     configSection.StoreInfo.StoreType = responseFromServer.body.StoreInfo.StoreType;
